@@ -17,7 +17,7 @@ namespace System.Management
             query = queryString;
         }
 
-        /// <summary>Returns the instances of the queried class that match its LIKE filter.</summary>
+        /// <summary>Returns the instances that match the query.</summary>
         public List<ManagementObject> Get()
         {
             Match match = Regex.Match(query, @"FROM (\w+)(?: WHERE (\w+) LIKE '%(.*)%')?");

@@ -20,13 +20,14 @@ namespace DefragAnalisysAPP.Tests
             File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
         }
 
-        /// <summary>Runs the program and returns all it printed, its started tools included.</summary>
+        /// <summary>Runs the program and returns all it and its started tools printed, errors last.</summary>
         private string Run(params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet", args.Prepend(Path.Combine(AppContext.BaseDirectory, "CalledDefragAnalisys.dll")));
             start.WorkingDirectory = folder;
-            start.RedirectStandardOutput = true;
-            return Process.Start(start).StandardOutput.ReadToEnd();
+            start.RedirectStandardOutput = start.RedirectStandardError = true;
+            Process process = Process.Start(start);
+            return process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
         }
 
         [Fact]
