@@ -23,7 +23,7 @@ namespace System.Management
             Match match = Regex.Match(query, @"FROM (\w+)(?: WHERE (\w+) LIKE '%(.*)%')?");
             string file = Path.Combine("wmi", match.Groups[1].Value);
             return (File.Exists(file) ? File.ReadAllLines(file) : new string[0])
-                .Select(line => new ManagementObject { properties = line.Split('|').Select(pair => pair.Split('=', 2)).ToDictionary(pair => pair[0], pair => pair[^1]) })
+                .Select(line => new ManagementObject { properties = line.Split('|').Select(pair => pair.Split('=', 2)).ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : "") })
                 .Where(instance => !match.Groups[2].Success || (instance[match.Groups[2].Value] as string ?? "").Contains(match.Groups[3].Value, StringComparison.OrdinalIgnoreCase))
                 .ToList();
         }
