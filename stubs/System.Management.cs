@@ -1,6 +1,5 @@
-// Stand-in for System.Management (WMI), which Linux lacks. It answers a query
-// "SELECT * FROM <Class> [WHERE <Property> LIKE '%text%']" from the file wmi/<Class> in the
-// current folder: one instance a line, written Property=value|Property=value. No file, no instances.
+// Stand-in for System.Management (WMI), which Linux lacks. It answers "SELECT * FROM <Class>
+// [WHERE <Property> LIKE '%text%']" from the file wmi/<Class>: lines of Property=value|Property=value.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

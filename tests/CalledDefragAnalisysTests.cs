@@ -20,7 +20,7 @@ namespace DefragAnalisysAPP.Tests
             File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
         }
 
-        /// <summary>Runs the program and returns all it and its started tools printed, errors last.</summary>
+        /// <summary>Runs the program; returns what it and its tools print, errors last.</summary>
         private string Run(params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet", args.Prepend(Path.Combine(AppContext.BaseDirectory, "CalledDefragAnalisys.dll")));
@@ -44,6 +44,7 @@ namespace DefragAnalisysAPP.Tests
             Assert.Equal("DEFRAG.EXE C: /A", Run("RUNAS", "defrag.exe", "C: /A", "extra"));
             Assert.Equal("DEFRAG.EXE ", Run("RUNAS", "defrag.exe"));
             Assert.Equal("", Run("RUNAS", "../x"));
+            Assert.Equal("ERRO:::No app was passed.\n", Run("RUNAS"));
         }
 
         [Fact]
